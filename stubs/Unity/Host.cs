@@ -17,6 +17,8 @@ namespace UnityEngine
 		public static int FrameCount;
 
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
+		/// <summary>Every object of the loaded scene, active or not.</summary>
+		public static IReadOnlyList<GameObject> All { get { return Objects; } }
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(float at, MonoBehaviour mb, string method)> invokes = new List<(float, MonoBehaviour, string)>();
 		static readonly List<(float at, Object obj)> destroys = new List<(float, Object)>();

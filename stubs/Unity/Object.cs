@@ -79,6 +79,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(); }
+		public T[] GetComponents<T>() where T : class { return components.OfType<T>().ToArray(); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
 
 		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
