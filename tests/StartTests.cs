@@ -7,8 +7,7 @@ public class StartTests : Play
 	[Fact]
 	public void GameManagerLogsItsFlags()
 	{
-		new GameObject("GameManager").AddComponent<GameManager>();
-		string[] log = Run("wait 0.1");
+		string[] log = Run("load Title", "wait 0.1");
 		Assert.Contains("log: aaaaaaaaaaDoorTapFlg, UnnkoFlg", log);
 	}
 
@@ -57,8 +56,10 @@ public class StartTests : Play
 		Assert.Equal("intro 3", Label("Text"));
 		Assert.False(Active("BtnTap"));
 		Assert.True(Active("UpscreenCloseBtn"));
-		Run("wait 2");
-		Assert.Equal(0f, Go("FadeBg").GetComponent<UISprite>().color.a, 2);
+		Assert.True(Go("FadeBg").collider2D.enabled);
+		Run("wait 2.5");
+		Assert.Equal(1f / 255, Go("FadeBg").GetComponent<UISprite>().color.a, 4);
+		Assert.False(Go("FadeBg").collider2D.enabled);
 	}
 
 	[Fact]

@@ -9,6 +9,7 @@ public static partial class Scenes
 		Ui<UISprite>("FadeBg", Obj("UI Root"), true);
 		Obj("ReviewPopUpObj", null, false);
 		Obj("TitleManager").AddComponent<TitleManager>();
+		Obj("GameManager").AddComponent<GameManager>();
 	}
 
 	public static void Opening() { }
