@@ -9,6 +9,13 @@ public static partial class Scenes
 		Spr("St01_Mark", Host.FindAny("Bg01"), "st01_mark");
 		Item(1, "st00_key");
 		Spr("collection_prize", Host.FindAny("Bg01"), "tool_coin");
+		Spr("Door", Host.FindAny("Bg01"), "2_door_close", true, true, 0, 40).gameObject.AddComponent<Door>();
+		Up("SerifuUp");
+		SE open = new SE { volume = 0.8f };
+		Set(open, "clip", new AudioClip { name = "ドアが開く音" });
+		GameObject sm = Obj("SoundManager");
+		sm.AddComponent<AudioSource>();
+		sm.AddComponent<SoundManager>().SEList = new[] { open };
 		GameObject ui = Host.FindAny("UI Root");
 		for (int i = 1; i <= 4; i++)
 		{

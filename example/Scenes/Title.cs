@@ -1,4 +1,4 @@
-// The title screen, and the scenes that hold no script of this project.
+// The title screen; the opening's menu bar and the stage select's touch effects.
 using UnityEngine;
 
 public static partial class Scenes
@@ -11,7 +11,32 @@ public static partial class Scenes
 		Obj("TitleManager").AddComponent<TitleManager>();
 	}
 
-	public static void Opening() { }
+	/// <summary>The menu bar (its button comes on after 13 s) and the menu with Home and Select, under the persistent Master.</summary>
+	public static void Opening()
+	{
+		Obj("BarManager").AddComponent<BarManager>();
+		Obj("AdWebViewIcon").AddComponent<AdWebViewIcon>();
+		tk2dSprite bar = Spr("MenubarSprite", Obj("Master"), "menubar", true);
+		bar.collider.enabled = false;
+		bar.gameObject.AddComponent<MenuBarManager>();
+		Spr("MenubarBtnSprite", bar.gameObject, "btn_menu", true).color = new Color(1, 1, 1, 0.265f);
+		GameObject bg = Obj("MenuBg", bar.gameObject, false);
+		bg.AddComponent<MenuBtn>();
+		Ui<UISprite>("HomeBtn", bg, true);
+		Ui<UISprite>("SelectBtn", bg, true);
+	}
 
-	public static void StageSelect() { }
+	/// <summary>Touch effects: the TouchEffect prefab (Resources) spawned under ParticleCamera.</summary>
+	public static void StageSelect()
+	{
+		GameObject cam = Obj("Main Camera");
+		cam.AddComponent<Camera>();
+		cam.tag = "MainCamera";
+		Obj("ParticleCamera").AddComponent<Camera>();
+		GameObject fx = Obj("TouchEffect");
+		fx.AddComponent<MeshRenderer>();
+		fx.AddComponent<ParticleSystem>();
+		Host.RegisterResource("TouchEffect", fx);
+		Obj("ParticleManager").AddComponent<ParticleManager>();
+	}
 }
