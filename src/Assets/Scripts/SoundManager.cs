@@ -4,7 +4,7 @@ using UnityEngine;
 /// 効果音の再生（SE の名前はクリップ名）
 /// </summary>
 public class SoundManager : MonoBehaviour {
-	public SE[] SEList;
+	public SE[] SEList = new SE[0];
 
 	public void PlaySE(string name) {
 		foreach (SE se in SEList) {
