@@ -297,7 +297,7 @@ public class ManagerSt24 : MonoBehaviour {
 					if (inputHit.collider.tag=="Touch"){		
 							switch(tData.phase){
 							case TouchPhase.Began:
-									Start_Pos = tData.position;
+									Start_Pos = tData.position; Direction_Pos = new Vector2(0, 0);
 									break;
 									
 							case TouchPhase.Moved:
