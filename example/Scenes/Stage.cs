@@ -74,7 +74,7 @@ public static partial class Scenes
 		GameObject joint = Obj("JointAnchor", bar, false);
 		GameObject jointTop = Obj("JointTopBase", joint);
 		Obj("Clear", jointTop, false);
-		Obj("GameOver", jointTop, false);
+		Obj("GameOver", jointTop);
 		Ui<UISprite>("btn_next", Obj("JointBottomBase", joint), true);
 
 		// 部屋 Bg01..Bg08

@@ -40,7 +40,7 @@ public class ItemManager : MonoBehaviour {
 
 	//使用アイテム関数
 	public void UseItem (int UseItemNum) {
-		if(UseItemSprite[UseItemNum-1].collider2D.enabled){
+		if(UseItemSprite[UseItemNum-1].enabled){
 			SpriteName[UseItemNum-1] = UseItemSprite[UseItemNum-1].GetAtlasSprite().name;
 			Manager.SendMessage("UseItem", SpriteName[UseItemNum-1]);
 
