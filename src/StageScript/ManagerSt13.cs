@@ -207,6 +207,7 @@ public class ManagerSt13 : MonoBehaviour {
 				Popn_Dummy_07.renderer.enabled = true;
 
 				popn_play = true;
+				return;
 			}
 		}
 
