@@ -138,6 +138,7 @@ public class ManagerSt06 : MonoBehaviour
 			IM.ItemGet(1);
 			St06_Capsule.SetActive(false);
 			BM.BackBtnOnMouseDown("St06_Capsule");
+			capup_flg=false;
 		}
 		
 		if(GimmicName.Contains("DDR_Input_"))
