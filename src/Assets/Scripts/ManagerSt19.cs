@@ -108,7 +108,7 @@ public class ManagerSt19 : MonoBehaviour {
 	}
 
 	public void ItemUseFlgOff(string SpriteName){
-		if(SpriteName==string.Empty){
+		if(SpriteName=="st19_tag"){
 			tag_useflg=false;
 			tag_upflg=false;
 		}

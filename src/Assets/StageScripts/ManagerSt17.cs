@@ -271,7 +271,7 @@ public class ManagerSt17 : MonoBehaviour
 			BM.UpScreen("Vendor_Bottom");
 			VenderUnderUp_flg = false;
 		}
-		if (capup_flg)
+		if (capup_flg && !st17_upflg)
 		{
 			BM.BackBtnOnMouseDown("St17_Capsule");
 			BM.UpScreen("CapBox");

@@ -80,7 +80,7 @@ public class ManagerSt15 : MonoBehaviour {
             }
             else if (!plus_useflg && plus_upflg)
             {
-                plus_upflg = true;
+                plus_useflg = true;
             }
             else if (plus_useflg && plus_upflg)
             {
@@ -97,7 +97,7 @@ public class ManagerSt15 : MonoBehaviour {
             }
             else if (!driver_useflg && driver_upflg)
             {
-                driver_upflg = true;
+                driver_useflg = true;
             }
             else if (driver_useflg && driver_upflg)
             {
