@@ -96,7 +96,7 @@ public class Stages14To19Tests : Play
 	public void Stage17Tenkey43957()
 	{
 		Run("load st17", Intro, "tap St17_Change", Keys(5, 4, 10, 6, 8));
-		Assert.Equal("tenkey_9", Sprite("Tk_Num_3"));
+		Assert.Equal("tenkey_num_9", Sprite("Tk_Num_3"));
 		Assert.False(Go("Tk_InputOK").collider.enabled);
 		AssertCleared(17, Run(Door));
 	}

@@ -6,7 +6,7 @@ public static partial class Scenes
 	public static void st18()
 	{
 		ManagerSt18 m = Stage<ManagerSt18>(Texts("Luiko_Normal|intro 1", "Mariko_Trouble|intro 2", "End"));
-		TenkeyPad(m, Up("St18_Change"));
+		Keypad(m, Up("St18_Change"));
 		tk2dSprite gumUp = Up("St18_Gum").AddComponent<tk2dSprite>();
 		gumUp.SetSprite("st18_gum");
 		gumUp.renderer.enabled = false;

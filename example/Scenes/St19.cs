@@ -7,7 +7,7 @@ public static partial class Scenes
 	{
 		ManagerSt19 m = Stage<ManagerSt19>(Texts("Mariko_Normal|intro 1", "Luiko_Happy|intro 2", "End"));
 		GameObject bg = Host.FindAny("Bg01");
-		TenkeyPad(m, Up("St19_Change"));
+		Keypad(m, Up("St19_Change"));
 		GameObject crane = Host.FindAny("CraneGame");
 		Spr("Mouth_Top", crane, "up02_top_01");
 		Spr("St19_Dummy", crane, "st19_candy");

@@ -9,6 +9,6 @@ public static partial class Scenes
 		Item(1, "st23_choco", true);
 		Item(2, "st23_chocolate");
 		Spr("Choco_Up", Host.FindAny("st23_choco"), "st23_choco_up", true);
-		TkPad(Up("St23_Change"), m);
+		Keypad(m, Up("St23_Change"));
 	}
 }

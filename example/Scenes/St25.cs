@@ -15,7 +15,7 @@ public static partial class Scenes
 		Box("Parts_Up02", Host.FindAny("st25_parts_02"));
 		Box("SlotDummy", slot);
 		Spr("SlotBtnRight", slot, "up_slot_btn");
-		TkPad(Up("St25_Change"), m);
+		Keypad(m, Up("St25_Change"));
 		for (int i = 1; i <= 3; i++) Spr("kira_" + i, bg, "kira");
 		Spr("collection_prize", bg, "tool_coin");
 		Spr("Vd_Input_03", Host.FindAny("Vendor_Bottom"), "up07_btn_01", true);
