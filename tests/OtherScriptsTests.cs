@@ -11,7 +11,7 @@ public class OtherScriptsTests : Play
 	public void MenuBarOpensAfter13sAndTogglesAdViews()
 	{
 		PlayerPrefs.SetInt("adEnable", 3);
-		Assert.Contains("> MenubarSprite is not tappable now (inactive or no enabled collider)", Run("load Opening", "wait 12.9", "tap MenubarSprite"));
+		Assert.Contains("> MenubarSprite is not tappable now (inactive or no enabled collider)", Run("load Title", "wait 12.9", "tap MenubarSprite"));
 		string[] log = Run("wait 0.2", "tap MenubarSprite");
 		Assert.Equal(new[] { "ad: AdWEbViewIconOff", "ad: AdViewTopOff", "ad: AdViewBottomOff" }, log);
 		Assert.True(Active("MenuBg"));
@@ -29,7 +29,8 @@ public class OtherScriptsTests : Play
 		for (int s = 0; s < 3; s++)
 		{
 			PlayerPrefs.SetInt("adEnable", s);
-			Assert.Equal(want[s], Ads(Run("load Opening", "wait 13.1", "tap MenubarSprite")));
+			Run("load Title", "wait 13.1");
+			Assert.Equal(want[s], Ads(Run("tap MenubarSprite")));
 			Assert.True(Active("MenuBg"));
 		}
 	}
@@ -37,20 +38,20 @@ public class OtherScriptsTests : Play
 	[Fact]
 	public void MenuButtonsWaitThenLoad()
 	{
-		Run("load Opening", "wait 13.1", "tap MenubarSprite", "click MenuBg HomeBtnGo", "wait 0.9");
-		Assert.Equal("Opening", Application.loadedLevelName);
+		Run("load Title", "wait 13.1", "tap MenubarSprite", "click MenuBg HomeBtnGo", "wait 0.9");
+		Assert.DoesNotContain("scene: Title", Run("wait 0.01"));
 		string[] log = Run("wait 0.2");
 		Assert.Equal(new[] { "ad: iconDestory", "scene: Title" }, log.Take(2));
-		Run("load Opening", "wait 13.1", "tap MenubarSprite", "click MenuBg SelectBtnGo", "wait 1.1");
+		Run("load Title", "wait 13.1", "tap MenubarSprite", "click MenuBg SelectBtnGo", "wait 1.1");
 		Assert.Equal("StageSelect", Application.loadedLevelName);
-		Run("load Opening", "wait 13.1", "tap MenubarSprite", "click MenuBg Gohomesean");
-		Assert.Equal("Title", Application.loadedLevelName);
+		Run("load Title", "wait 13.1", "tap MenubarSprite");
+		Assert.Contains("scene: Title", Run("click MenuBg Gohomesean"));
 	}
 
 	[Fact]
 	public void MenuButtonsFromCollectionLoadTitle()
 	{
-		Host.Scenes["Collection"] = Host.Scenes["Opening"];
+		Host.Scenes["Collection"] = Host.Scenes["Title"];
 		foreach (string m in new[] { "HomeBtnGo", "SelectBtnGo" })
 		{
 			string[] log = Run("load Collection", "wait 13.1", "tap MenubarSprite", "click MenuBg " + m, "wait 1.1");
@@ -62,7 +63,7 @@ public class OtherScriptsTests : Play
 	[Fact]
 	public void TouchSpawnsColouredEffectThenDestroysIt()
 	{
-		Run("load StageSelect", "touch ParticleCamera Began 120 80");
+		Run("load Title", "touch ParticleCamera Began 120 80");
 		GameObject fx = Go("TouchEffect1");
 		Assert.Equal("ParticleCamera", fx.transform.parent.name);
 		Assert.Equal(new Vector3(120, 80, -50), fx.transform.position);
@@ -76,7 +77,7 @@ public class OtherScriptsTests : Play
 	[Fact]
 	public void TouchMovedEveryThirdCanceledResetsLongDragLeavesNothing()
 	{
-		Run("load StageSelect", "touch ParticleCamera Began", "touch ParticleCamera Moved", "wait 0.02");
+		Run("load Title", "touch ParticleCamera Began", "touch ParticleCamera Moved", "wait 0.02");
 		Assert.Null(Go("TouchEffect2"));
 		Run("wait 0.02");
 		Assert.NotNull(Go("TouchEffect2"));

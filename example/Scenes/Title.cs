@@ -1,4 +1,4 @@
-// The title screen; the opening's menu bar and the stage select's touch effects.
+// The title screen, with its menu bar and touch effects; the scenes that hold no script of this project.
 using UnityEngine;
 
 public static partial class Scenes
@@ -10,11 +10,7 @@ public static partial class Scenes
 		Obj("ReviewPopUpObj", null, false);
 		Obj("TitleManager").AddComponent<TitleManager>();
 		Obj("GameManager").AddComponent<GameManager>();
-	}
-
-	/// <summary>The menu bar (its button comes on after 13 s) and the menu with Home and Select, under the persistent Master.</summary>
-	public static void Opening()
-	{
+		// the menu bar (its button comes on after 13 s) and the menu with Home and Select, under the persistent Master
 		Obj("BarManager").AddComponent<BarManager>();
 		Obj("AdWebViewIcon").AddComponent<AdWebViewIcon>();
 		tk2dSprite bar = Spr("MenubarSprite", Obj("Master"), "menubar", true);
@@ -25,11 +21,7 @@ public static partial class Scenes
 		bg.AddComponent<MenuBtn>();
 		Ui<UISprite>("HomeBtn", bg, true);
 		Ui<UISprite>("SelectBtn", bg, true);
-	}
-
-	/// <summary>Touch effects: the TouchEffect prefab (Resources) spawned under ParticleCamera.</summary>
-	public static void StageSelect()
-	{
+		// touch effects: the TouchEffect prefab (Resources) spawned under ParticleCamera
 		GameObject cam = Obj("Main Camera");
 		cam.AddComponent<Camera>();
 		cam.tag = "MainCamera";
@@ -40,4 +32,8 @@ public static partial class Scenes
 		Host.RegisterResource("TouchEffect", fx);
 		Obj("ParticleManager").AddComponent<ParticleManager>();
 	}
+
+	public static void Opening() { }
+
+	public static void StageSelect() { }
 }
