@@ -103,14 +103,14 @@ public class SharedJobsTests : Play
 		foreach (var (button, scene) in new[] { ("GoHome", "Title"), ("GoRetry", "st01"), ("GoSelect", "StageSelect"), ("GoNext", "st02") })
 		{
 			Run("load st01");
-			Assert.Contains(Run("click BtnManager " + button, "wait 2.1"), l => l.Contains("'" + scene + "'") || l == "scene: " + scene);
+			Assert.Contains("scene: " + scene, Run("click BtnManager " + button, "wait 2.1"));
 		}
 	}
 
 	[Fact]
 	public void StageNumberAndToyBoxSpritesFollowTheStage()
 	{
-		foreach (var (stage, tens, ones, boxes) in new[] { ("st01", "0", "1", "abc"), ("st26", "2", "6", "cab") })
+		foreach (var (stage, tens, ones, boxes) in new[] { ("st05", "0", "5", "abc"), ("st12", "1", "2", "bca"), ("st21", "2", "1", "cab"), ("st26", "2", "6", "cab") })
 		{
 			Run("load " + stage);
 			Assert.Equal("start_number_" + tens, Sprite("MenuStNum10"));

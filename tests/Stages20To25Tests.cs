@@ -103,7 +103,7 @@ public class Stages20To25Tests : Play
 		Assert.Equal("st25_key", Sprite("UseItem1"));
 		Run(Close, "click ItemManager Push1", "tap Door_Close; wait 3; tap Door_Open");
 		AssertCleared(25, Host.Log.ToArray());
-		Assert.Contains(Run("click BtnManager GoNext; wait 2.5"), l => l.Contains("st26"));
+		Assert.Contains("scene: st26", Run("click BtnManager GoNext; wait 2.5"));
 	}
 
 	[Fact]
