@@ -28,6 +28,10 @@ public abstract class Play
 	protected static bool Active(string name) { return Go(name).activeInHierarchy; }
 	protected static float X(string name) { return Go(name).transform.localPosition.x; }
 
+	/// <summary>The keypad keys Tk_Input_k in turn, then OK.</summary>
+	protected static string Keys(params int[] keys) { return string.Join(";", keys.Select(k => "tap Tk_Input_" + k)) + ";tap Tk_InputOK"; }
+	protected static string Taps(string name, int n) { return string.Join(";", Enumerable.Repeat("tap " + name, n)); }
+
 	/// <summary>The coin box's four digits as a number.</summary>
 	protected static int Coins()
 	{

@@ -5,8 +5,7 @@ using Xunit;
 
 public class Stages00To07Tests : Play
 {
-	static string Taps(string name, int n) { return string.Join(";", Enumerable.Repeat("tap " + name, n)); }
-	static string Keys(string prefix, params int[] keys) { return string.Join(";", keys.Select(k => "tap " + prefix + k)); }
+	static string Inputs(string prefix, params int[] keys) { return string.Join(";", keys.Select(k => "tap " + prefix + k)); }
 	const string IntroClosed = Intro + "; click Manager SerifuChange; " + Close;
 
 	static void AssertShut()
@@ -55,14 +54,14 @@ public class Stages00To07Tests : Play
 		for (int i = 0; i < 4; i++) Run("tilt 0.8 0 0; tilt -0.8 0 0");
 		Assert.True(Go("Soda_Mark").renderer.enabled);
 		Assert.False(Go("Soda_Up").collider.enabled);
-		Run(Close, "tap St04_Change", Keys("St04_Input_", 6, 5, 4, 8, 5, 2));
+		Run(Close, "tap St04_Change", Inputs("St04_Input_", 6, 5, 4, 8, 5, 2));
 		AssertCleared(4, Run(Door));
 	}
 
 	[Fact]
 	public void Stage05TacksShootingHintThenDials312()
 	{
-		Run("load st05", Keys("St05_Tack_", 1, 2, 3));
+		Run("load st05", Inputs("St05_Tack_", 1, 2, 3));
 		Assert.False(Go("St05_Paper").renderer.enabled);
 		Run("tap ShootingGame; tap Screen_Bg", "touch Btn_A Began; trigger Bullet_1 EnemyBlue_2; wait 0.2");
 		Assert.False(Active("EnemyBlue_2"));
@@ -84,7 +83,7 @@ public class Stages00To07Tests : Play
 		Assert.True(Active("Capsule_Open"));
 		Run("tap Capsule_Open");
 		Assert.Equal("st06_memo", Sprite("UseItem1"));
-		Run("tap DDR", Keys("DDR_Input_", 3, 1, 4, 2, 4));
+		Run("tap DDR", Inputs("DDR_Input_", 3, 1, 4, 2, 4));
 		Assert.True(Go("st06_Mark").renderer.enabled);
 		Run(Close);
 		Assert.False(Active("UpscreenCloseBtn")); // CapBox stays shut
@@ -100,7 +99,7 @@ public class Stages00To07Tests : Play
 		Run(Close, "tap Item1; tap Item2", "click ItemManager Push2; click ItemManager Push2; click ItemManager Push1; tap St07_Mark");
 		Assert.Equal("st07_bearvinyl", Sprite("UseItem1"));
 		Assert.False(Go("UseItem2").GetComponent<UISprite>().enabled);
-		Run(Close, "tap St07_Change", Keys("Tk_Input_", 2, 4, 9), "tap Tk_InputOK");
+		Run(Close, "tap St07_Change", Inputs("Tk_Input_", 2, 4, 9), "tap Tk_InputOK");
 		AssertCleared(7, Run(Door));
 	}
 
@@ -112,15 +111,15 @@ public class Stages00To07Tests : Play
 		Run("load st03", IntroClosed, "tap Slot; tap Slot_Up; wait 2; tap Slot_Btn_01; tap Slot_Btn_02; tap Slot_Btn_03; wait 1");
 		Assert.False(Go("UseItem1").GetComponent<UISprite>().enabled);
 		AssertShut();
-		Run("load st04", IntroClosed, "tap St04_Change", Keys("St04_Input_", 1, 5, 4, 8, 5, 2), "wait 1.1");
+		Run("load st04", IntroClosed, "tap St04_Change", Inputs("St04_Input_", 1, 5, 4, 8, 5, 2), "wait 1.1");
 		Assert.False(Go("St04_Light_6").renderer.enabled);
 		AssertShut();
-		Run("load st05", "tap St05_Change", Keys("St05_Input_", 1, 2, 3));
+		Run("load st05", "tap St05_Change", Inputs("St05_Input_", 1, 2, 3));
 		AssertShut();
-		Run("load st06", IntroClosed, "tap DDR", Keys("DDR_Input_", 3, 1, 4, 2, 1), "wait 2.1");
+		Run("load st06", IntroClosed, "tap DDR", Inputs("DDR_Input_", 3, 1, 4, 2, 1), "wait 2.1");
 		Assert.True(Go("DDR_Input_1").collider.enabled);
 		AssertShut();
-		Run("load st07", "tap St07_Change", Keys("Tk_Input_", 2, 4, 8), "tap Tk_InputOK");
+		Run("load st07", "tap St07_Change", Inputs("Tk_Input_", 2, 4, 8), "tap Tk_InputOK");
 		AssertShut();
 	}
 }

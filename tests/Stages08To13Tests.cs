@@ -6,13 +6,6 @@ public class Stages08To13Tests : Play
 	const string Start = Intro + "; click Manager SerifuChange; " + Close;
 	const string Crane = "touch btn_a Began; trigger Crane_Detect Prize_9; wait 8; trigger Prize_9 PrizeGetBar; wait 0.1; tap btn_gmclose";
 
-	static string Keys(params int[] keys)
-	{
-		string s = "";
-		foreach (int k in keys) s += "tap Tk_Input_" + k + "; ";
-		return s + "tap Tk_InputOK";
-	}
-
 	[Fact]
 	public void Stage08KeypadDispensesTheWaterKey()
 	{
@@ -100,13 +93,6 @@ public class Stages08To13Tests : Play
 		Assert.False(Go("St12_Meter_01_5").renderer.enabled);
 		Assert.True(Active("Door_Open"));
 		AssertCleared(12, Run(Door));
-	}
-
-	static string Taps(string name, int n)
-	{
-		string s = "";
-		for (int i = 0; i < n; i++) s += "tap " + name + "; ";
-		return s;
 	}
 
 	[Fact]

@@ -6,8 +6,6 @@ public class Stages14To19Tests : Play
 	const string Talk = "click Manager SerifuChange";
 	const string Crane = "tap CraneGame; touch btn_a Began; trigger Crane_Detect Prize_1; wait 8; trigger Prize_1 PrizeGetBar; tap btn_gmclose";
 
-	static string Keys(params int[] keys) { return string.Join(";", keys.Select(k => "tap Tk_Input_" + k)) + ";tap Tk_InputOK"; }
-
 	static void AssertShut(string[] log)
 	{
 		Assert.Contains("sound: tenkey_miss", log);

@@ -6,8 +6,6 @@ public class Stages20To25Tests : Play
 {
 	const string Serifu = "click Manager SerifuChange";
 
-	static string Keys(string keys) { return string.Join(";", keys.Split(' ').Select(k => "tap Tk_Input_" + k)); }
-
 	[Fact]
 	public void Stage20CardDrinkKeyPanelsKeyHold()
 	{
@@ -50,7 +48,7 @@ public class Stages20To25Tests : Play
 		Assert.False(Active("Machinery"));
 		Run("click ItemManager Push1; tap Key_Hole");
 		Assert.True(Active("Machinery"));
-		Run("tap St22_Change", Keys("9 3 2"), "tap Tk_InputOK");
+		Run("tap St22_Change", Keys(9, 3, 2));
 		Assert.True(Go("Item2").renderer.enabled);
 		Run("tap Item2; click ItemManager Push2; tap St22_Figure");
 		Assert.Equal("st22_figure_02", Sprite("St22_Figure"));
@@ -64,7 +62,7 @@ public class Stages20To25Tests : Play
 		Run("load st23", Intro, "tap Item1; click ItemManager Push1; click ItemManager Push1; tap Choco_Up");
 		Assert.Equal("st23_chocolate", Sprite("UseItem2"));
 		Assert.Equal(0f, X("st23_chocolate"));
-		Run(Close, "tap St23_Change", Keys("3 4 8 3 8"), "tap Tk_InputOK", Door);
+		Run(Close, "tap St23_Change", Keys(3, 4, 8, 3, 8), Door);
 		AssertCleared(23, Host.Log.ToArray());
 	}
 
@@ -97,7 +95,7 @@ public class Stages20To25Tests : Play
 		Assert.Equal(0f, X("St25_Cola"));
 		Run(Close, Close, "tap Slot; tap SlotDummy; tap btn_gmclose");
 		Assert.Equal("st25_parts_01", Sprite("UseItem1"));
-		Run("tap St25_Change", Keys("7 4 1 5"), "tap Tk_InputOK", Close, "tap Item2");
+		Run("tap St25_Change", Keys(7, 4, 1, 5), Close, "tap Item2");
 		Assert.Equal("st25_parts_02", Sprite("UseItem2"));
 		Run("click ItemManager Push1; click ItemManager Push1; click ItemManager Push2; tap Parts_Up01");
 		Assert.Equal("st25_key", Sprite("UseItem1"));
@@ -118,12 +116,12 @@ public class Stages20To25Tests : Play
 			new[] { "st23", "tap St23_Change", "3 4 8 3 9", "3 4 8 3 8" },
 			new[] { "st25", Serifu + ";" + Close + "; tap St25_Change", "7 4 1 6", "7 4 1 5" } })
 		{
-			string[] log = Run("load " + s[0], Intro, s[1], Keys(s[2]), "tap Tk_InputOK", Door);
+			string[] log = Run("load " + s[0], Intro, s[1], Keys(s[2].Split(' ').Select(int.Parse).ToArray()), Door);
 			Assert.Contains("sound: tenkey_miss", log);
 			Assert.DoesNotContain("sound: tenkey_clear", log);
 			Assert.False(Active("Door_Open") && Go("Door_Open").collider.enabled);
 			Assert.False(Active("Clear"));
-			Assert.Contains("sound: tenkey_clear", Run("tap Tk_InputClear", Keys(s[3]), "tap Tk_InputOK"));
+			Assert.Contains("sound: tenkey_clear", Run("tap Tk_InputClear", Keys(s[3].Split(' ').Select(int.Parse).ToArray())));
 		}
 	}
 }
