@@ -36,10 +36,9 @@ public class AdWebViewMenu : MonoBehaviour
 public class ActPackage : MonoBehaviour
 {
 	public bool Available;
-	public bool Shown;
 	public bool EnableDisplay() { return Available; }
-	public void Display() { Shown = true; Host.Output("ad: promo shown"); }
-	public void Close() { Shown = false; Host.Output("ad: promo closed"); }
+	public void Display() { Host.Output("ad: promo shown"); }
+	public void Close() { Host.Output("ad: promo closed"); }
 }
 
 /// <summary>The ad bar: records the ad views it is told to switch.</summary>

@@ -3,10 +3,8 @@ using UnityEngine;
 
 public class AudioController : MonoBehaviour
 {
-	public static string Music;
-
 	public static void Play(string audioID) { Host.Output("sound: " + audioID); }
 	public static void Stop(string audioID) { Host.Output("sound stop: " + audioID); }
-	public static void PlayMusic(string audioID) { Music = audioID; Host.Output("music: " + audioID); }
-	public static void StopMusic() { Music = null; Host.Output("music stop"); }
+	public static void PlayMusic(string audioID) { Host.Output("music: " + audioID); }
+	public static void StopMusic() { Host.Output("music stop"); }
 }

@@ -51,7 +51,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 	public class BoxCollider : Collider { }
 
@@ -125,7 +124,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Vector3 point;
 	}
 
 	public class Camera : Behaviour
@@ -155,7 +153,6 @@ namespace UnityEngine
 			GameObject go = Host.ObjectAt(ray.origin);
 			if (go == null || !go.activeInHierarchy || go.collider == null || !go.collider.enabled) return false;
 			hit.collider = go.collider;
-			hit.point = ray.origin;
 			return true;
 		}
 	}

@@ -104,7 +104,7 @@ namespace UnityEngine
 
 		internal static void Deactivated(GameObject go)
 		{
-			coroutines.RemoveAll(co => co.owner.gameObject == go || !co.owner.gameObject.activeInHierarchy);
+			coroutines.RemoveAll(co => !co.owner.gameObject.activeInHierarchy);
 		}
 
 		// ---- the frame ----

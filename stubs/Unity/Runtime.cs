@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public TouchPhase phase;
 		public Vector2 position;
-		public int fingerId;
 		internal GameObject target;
 	}
 
