@@ -110,7 +110,7 @@ public class SharedJobsTests : Play
 	[Fact]
 	public void StageNumberAndToyBoxSpritesFollowTheStage()
 	{
-		foreach (var (stage, tens, ones, boxes) in new[] { ("st05", "0", "5", "abc"), ("st12", "1", "2", "bca"), ("st21", "2", "1", "cab"), ("st26", "2", "6", "cab") })
+		foreach (var (stage, tens, ones, boxes) in new[] { ("st05", "0", "5", "abc"), ("st12", "1", "2", "bca"), ("st14", "1", "4", "abc"), ("st21", "2", "1", "cab"), ("st26", "2", "6", "cab") })
 		{
 			Run("load " + stage);
 			Assert.Equal("start_number_" + tens, Sprite("MenuStNum10"));

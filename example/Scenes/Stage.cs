@@ -84,8 +84,9 @@ public static partial class Scenes
 		GameObject wel = Obj("Weltelix", bg[3]);
 		for (int i = 1; i <= 3; i++)
 		{
-			Spr("Weltelix_0" + i, wel, "", true, true, 100 * i, 0);
-			Spr("Yuu_Dummy0" + i, wel);
+			// each box keeps its prefab's sprite where BtnManager sets none (stage 14)
+			Spr("Weltelix_0" + i, wel, "yudou_" + "abc"[i - 1] + "_1", true, true, 100 * i, 0);
+			Spr("Yuu_Dummy0" + i, wel, "yudou_" + "abc"[i - 1] + "_2");
 		}
 		Spr("Weltelix_04", Obj("Vendor", bg[6]), "", true);
 		Spr("Door_Close", bg[0], "door_close", true, true, 0, 50);
