@@ -102,13 +102,16 @@ public class CoinsSlotCollectionTests : Play
 		Assert.Equal(1970, Coins());
 		Assert.Equal(new[] { 100f, 162f, 162f }, new[] { 1, 2, 3 }.Select(i => Go("Lille_0" + i).transform.localPosition.y));
 		Assert.False(Active("Slot_Lamp_Left_01"));
-		Run("tap Slot_Up", "wait 2");
+		Run("tap Slot_Up", "wait 2", "tap Slot_Btn_01", "wait 1");
 		Assert.Contains("music stop", Run("tap Slot/btn_gmclose"));
 		float y = Go("Lille_01").transform.localPosition.y;
 		Run("wait 2");
 		Assert.Equal(y, Go("Lille_01").transform.localPosition.y);
 		Assert.True(Go("Slot_Up").collider.enabled);
 		Assert.NotEqual(0f, X("Slot"));
+		// a reel stopped before the close counts no more: two stops of the next spin check nothing
+		Run("tap Slot; tap Slot_Up; tap Slot_Btn_01; tap Slot_Btn_02", "wait 1");
+		Assert.False(Go("Slot_Up").collider.enabled);
 	}
 
 	[Fact]

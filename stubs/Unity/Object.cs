@@ -106,14 +106,13 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { Host.Send(this, methodName, null, false); }
 		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value, true); }
 
-		/// <summary>Active objects only, the newest first; "a/b" walks a path, "/a" starts at a root.</summary>
+		/// <summary>Active objects only; "a/b" walks a path, "/a" starts at a root.</summary>
 		public static GameObject Find(string name)
 		{
 			string[] parts = name.TrimStart('/').Split('/');
 			bool rooted = name.StartsWith("/");
-			for (int k = Host.Objects.Count - 1; k >= 0; k--)
+			foreach (GameObject go in Host.Objects)
 			{
-				GameObject go = Host.Objects[k];
 				if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
 				Transform t = go.transform;
 				int i = parts.Length - 1;

@@ -2563,6 +2563,7 @@ public class BtnManager : MonoBehaviour
 			StopCoroutine ( "Lille_01" );
 			StopCoroutine ( "Lille_02" );
 			StopCoroutine ( "Lille_03" );
+			SD.check_cnt = 0;
 			if ( StageNum != 12 )
 			{
 				SD.Slot_Up.collider.enabled = true;
