@@ -11,7 +11,7 @@ public static class Commands
 	public static void Setup()
 	{
 		foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.DeclaredOnly))
-			if (m.GetParameters().Length == 0) Host.Scenes[m.Name] = () => { m.Invoke(null, null); Scenes.FillAll(); };
+			if (m.GetParameters().Length == 0) Host.Scenes[m.Name] = () => { m.Invoke(null, BindingFlags.DoNotWrapExceptions, null, null, null); Scenes.FillAll(); };
 	}
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

@@ -56,7 +56,7 @@ public class ClearObj : MonoBehaviour {
 		while (aTime < sec){
 			aTime = aTime + Time.deltaTime/2f;
 			
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec-aTime);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1-aTime/sec);
 			yield return 0;
 		}
 

@@ -2085,7 +2085,7 @@ public class BtnManager : MonoBehaviour
 
 	public void CoinAdd( int add )
 	{
-		if ( coin_num > 9999 )
+		if ( coin_num + add > 9999 )
 		{
 			coin_num = 9999;
 		}
@@ -2103,7 +2103,7 @@ public class BtnManager : MonoBehaviour
 
 	public void CoinRemove( int remove )
 	{
-		if ( coin_num <= 0 )
+		if ( coin_num < remove )
 		{
 			coin_num = 0;
 			StartCoroutine ( "GameOver" );
