@@ -189,7 +189,7 @@ public class ManagerSt23 : MonoBehaviour {
 							sprite.color.r,
 							sprite.color.g,
 							sprite.color.b,
-							sec - aTime
+							1 - aTime / sec
 							);
 					yield return 0;
 			}

@@ -227,7 +227,7 @@ public class ManagerSt24 : MonoBehaviour {
 							sprite.color.r,
 							sprite.color.g,
 							sprite.color.b,
-							sec - aTime
+							1 - aTime / sec
 							);
 					yield return 0;
 			}

@@ -352,7 +352,7 @@ public class ManagerSt25 : MonoBehaviour {
 							sprite.color.r,
 							sprite.color.g,
 							sprite.color.b,
-							sec - aTime
+							1 - aTime / sec
 							);
 					yield return 0;
 			}

@@ -39,7 +39,7 @@ public class NewFadeIn : MonoBehaviour {
 		while (aTime < sec){
 			aTime = aTime + Time.deltaTime/2f;
 			
-			FadeAnime.color = new Color(FadeAnime.color.r, FadeAnime.color.g, FadeAnime.color.b, sec-aTime);
+			FadeAnime.color = new Color(FadeAnime.color.r, FadeAnime.color.g, FadeAnime.color.b, 1-aTime/sec);
 			yield return 0;
 		}
 		yield return 0;

@@ -311,7 +311,7 @@ public class ManagerSt05 : MonoBehaviour
         {
             aTime += Time.deltaTime /2;
 
-            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1 - aTime / sec);
 
             yield return 0;
         }

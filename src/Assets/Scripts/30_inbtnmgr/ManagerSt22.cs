@@ -345,7 +345,7 @@ public class ManagerSt22 : MonoBehaviour
 		while(aTime < sec)
 		{
 			aTime += (Time.deltaTime/2);
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);//色変
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1 - aTime / sec);//色変
 			yield return 0;
 		}
 		

@@ -187,7 +187,7 @@ public class ManagerSt16 : MonoBehaviour {
         while (f < sec)
         {
             f += Time.deltaTime/2;
-            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - f);
+            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1 - f / sec);
 
             yield return 0;
         }
