@@ -99,7 +99,7 @@ public class Stages00To07Tests : Play
 		Run(Close, "tap Item1; tap Item2", "click ItemManager Push2; click ItemManager Push2; click ItemManager Push1; tap St07_Mark");
 		Assert.Equal("st07_bearvinyl", Sprite("UseItem1"));
 		Assert.False(Go("UseItem2").GetComponent<UISprite>().enabled);
-		Run(Close, "tap St07_Change", Inputs("Tk_Input_", 2, 4, 9), "tap Tk_InputOK");
+		Run(Close, "tap St07_Change", Inputs("Tk_Input_", 2, 4, 9, 1, 1), "tap Tk_InputOK");
 		AssertCleared(7, Run(Door));
 	}
 

@@ -9,7 +9,7 @@ public class Stages08To13Tests : Play
 	[Fact]
 	public void Stage08KeypadDispensesTheWaterKey()
 	{
-		Run("load st08", Start, "tap CapMachine_Blue; tap St08_Change", Keys(1, 6, 3));
+		Run("load st08", Start, "tap CapMachine_Blue; tap St08_Change", Keys(1, 6, 3, 1, 1));
 		Assert.Equal("tenkey_num_5", Sprite("Tk_Num_2"));
 		Assert.True(Active("Capsule_Water"));
 		Run("tap Capsule_Water");
@@ -32,7 +32,7 @@ public class Stages08To13Tests : Play
 		Assert.Equal("UFO_Move", Go("St09_UFO").GetComponent<Animation>().playing);
 		Run("touch Btn_A Began; trigger Bullet_1 EnemyUFO; wait 0.2");
 		Assert.Equal("st09_ufo_04", Sprite("St09_UFO"));
-		Run("tap btn_gmclose; tap St09_Change", Keys(9, 8, 5, 6));
+		Run("tap btn_gmclose; tap St09_Change", Keys(9, 8, 5, 6, 1));
 		AssertCleared(9, Run(Door));
 	}
 
@@ -79,7 +79,7 @@ public class Stages08To13Tests : Play
 		Run("tap CraneGame", Crane, "tap Item1");
 		Assert.Equal("up02_top_02", Sprite("Mouth_Top"));
 		Assert.Equal("st11_hint", Sprite("UseItem1"));
-		Run("tap St11_Change", Keys(4, 6, 8, 3));
+		Run("tap St11_Change", Keys(4, 6, 8, 3, 1));
 		AssertCleared(11, Run(Door));
 	}
 
@@ -143,7 +143,7 @@ public class Stages08To13Tests : Play
 	[Fact]
 	public void WrongKeypadCodesLeaveDoorShutUntilClearedAndRight()
 	{
-		foreach (var (stage, keys) in new[] { ("08", new[] { 1, 6, 3 }), ("09", new[] { 9, 8, 5, 6 }), ("11", new[] { 4, 6, 8, 3 }) })
+		foreach (var (stage, keys) in new[] { ("08", new[] { 1, 6, 3, 1, 1 }), ("09", new[] { 9, 8, 5, 6, 1 }), ("11", new[] { 4, 6, 8, 3, 1 }) })
 		{
 			string[] log = Run("load st" + stage, Start, "tap St" + stage + "_Change", Keys(1, 2));
 			Assert.Contains("sound: tenkey_miss", log);

@@ -48,7 +48,7 @@ public class Stages20To25Tests : Play
 		Assert.False(Active("Machinery"));
 		Run("click ItemManager Push1; tap Key_Hole");
 		Assert.True(Active("Machinery"));
-		Run("tap St22_Change", Keys(9, 3, 2));
+		Run("tap St22_Change", Keys(9, 3, 2, 1, 1));
 		Assert.True(Go("Item2").renderer.enabled);
 		Run("tap Item2; click ItemManager Push2; tap St22_Figure");
 		Assert.Equal("st22_figure_02", Sprite("St22_Figure"));
@@ -95,7 +95,7 @@ public class Stages20To25Tests : Play
 		Assert.Equal(0f, X("St25_Cola"));
 		Run(Close, Close, "tap Slot; tap SlotDummy; tap btn_gmclose");
 		Assert.Equal("st25_parts_01", Sprite("UseItem1"));
-		Run("tap St25_Change", Keys(7, 4, 1, 5), Close, "tap Item2");
+		Run("tap St25_Change", Keys(7, 4, 1, 5, 1), Close, "tap Item2");
 		Assert.Equal("st25_parts_02", Sprite("UseItem2"));
 		Run("click ItemManager Push1; click ItemManager Push1; click ItemManager Push2; tap Parts_Up01");
 		Assert.Equal("st25_key", Sprite("UseItem1"));
@@ -112,9 +112,9 @@ public class Stages20To25Tests : Play
 		Run("tap Input_1");
 		Assert.True(Active("Door_Open"));
 		foreach (string[] s in new[] {
-			new[] { "st22", Serifu + ";" + Close + "; tap Item1; tap CapMachine_Blue; click ItemManager Push1; tap Key_Hole; tap St22_Change", "9 3 1", "9 3 2" },
+			new[] { "st22", Serifu + ";" + Close + "; tap Item1; tap CapMachine_Blue; click ItemManager Push1; tap Key_Hole; tap St22_Change", "9 3 1", "9 3 2 1 1" },
 			new[] { "st23", "tap St23_Change", "3 4 8 3 9", "3 4 8 3 8" },
-			new[] { "st25", Serifu + ";" + Close + "; tap St25_Change", "7 4 1 6", "7 4 1 5" } })
+			new[] { "st25", Serifu + ";" + Close + "; tap St25_Change", "7 4 1 6", "7 4 1 5 1" } })
 		{
 			string[] log = Run("load " + s[0], Intro, s[1], Keys(s[2].Split(' ').Select(int.Parse).ToArray()), Door);
 			Assert.Contains("sound: tenkey_miss", log);

@@ -330,7 +330,7 @@ public class ManagerSt09 : MonoBehaviour
 
 	void InputCheck()
 	{
-			if (tk_num[0] == 8 && tk_num[1] == 7 && tk_num[2] == 4 && tk_num[3] == 5 && tk_num[4] == 0)
+			if (tk_num[0] == 8 && tk_num[1] == 7 && tk_num[2] == 4 && tk_num[3] == 5 && tk_num[4] == 0 && Tk_Num[4].renderer.enabled)
 			{
 					for (int i = 0; i < 12; i++)
 					{

@@ -331,7 +331,7 @@ public class ManagerSt08 : MonoBehaviour
 
 	void InputCheck()
 	{
-			if (tk_num[0] == 0 && tk_num[1] == 5 && tk_num[2] == 2 && tk_num[3] == 0 && tk_num[4] == 0)
+			if (tk_num[0] == 0 && tk_num[1] == 5 && tk_num[2] == 2 && tk_num[3] == 0 && tk_num[4] == 0 && Tk_Num[4].renderer.enabled)
 			{
 					for (int i = 0; i < 12; i++)
 					{

@@ -249,7 +249,7 @@ public class ManagerSt11 : MonoBehaviour
 	
 	private void InputCheck ()
 	{
-		if (tk_num [0] == 3 && tk_num [1] == 5 && tk_num [2] == 7 && tk_num [3] == 2 && tk_num [4] == 0) {
+		if (tk_num [0] == 3 && tk_num [1] == 5 && tk_num [2] == 7 && tk_num [3] == 2 && tk_num [4] == 0 && Tk_Num [4].renderer.enabled) {
 			for (int cnt = 0; cnt < 12; cnt++) {
 				Tk_Input [cnt].collider.enabled = false;
 			}

@@ -269,7 +269,7 @@ public class ManagerSt19 : MonoBehaviour {
 	}
 
 	void InputCheck(){
-		if(tk_num[0]==0 && tk_num[1]==0 && tk_num[2]==2 && tk_num[3]==3 && tk_num[4]==0){
+		if(tk_num[0]==0 && tk_num[1]==0 && tk_num[2]==2 && tk_num[3]==3 && tk_num[4]==0 && Tk_Num[4].renderer.enabled){
 			for(int i=0;i<12;i++){
 				Tk_Input[i].collider.enabled=false;
 			}

@@ -448,7 +448,8 @@ public class ManagerSt25 : MonoBehaviour {
 			   tk_num[1] == 3 && 
 			   tk_num[2] == 0 &&
 			   tk_num[3] == 4 &&
-			   tk_num[4] == 0 ){
+			   tk_num[4] == 0 &&
+			   Tk_Num[4].renderer.enabled ){
 					for(int i=0;i<12;i++){
 							Tk_Input[i].collider.enabled = false;
 					}

@@ -355,7 +355,7 @@ public class ManagerSt18 : MonoBehaviour
 	void InputCheck()
 	{
 		if (tk_num[0] == 6 && tk_num[1] == 9 && tk_num[2] == 2
-			&& tk_num[3] == 0 && tk_num[4] == 0)
+			&& tk_num[3] == 0 && tk_num[4] == 0 && Tk_Num[4].renderer.enabled)
 		{
 			for (int i = 0; i < 12; i++)
 			{

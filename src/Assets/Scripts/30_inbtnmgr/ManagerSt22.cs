@@ -412,7 +412,7 @@ public class ManagerSt22 : MonoBehaviour
 
 	void InputCheck()
 	{
-		if(tk_num[0] == 8 && tk_num[1] == 2 && tk_num[2] == 1 && tk_num[3] == 0 && tk_num[4] == 0)
+		if(tk_num[0] == 8 && tk_num[1] == 2 && tk_num[2] == 1 && tk_num[3] == 0 && tk_num[4] == 0 && Tk_Num[4].renderer.enabled)
 		{
 			for(int i = 0; i< 12; i++)
 			{
