@@ -195,7 +195,7 @@ public class ManagerSt01 : MonoBehaviour
 			BM.UpScreen("Vendor_Bottom");
 			VenderUnderUp_flg = false;
 		}
-		if(blue_cnt == 5)
+		if(blue_cnt >= 5)
 		{
 			BM.TextUp("TextUp");
 			UpScreenCloseBtn.SetActive(true);

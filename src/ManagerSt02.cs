@@ -114,6 +114,7 @@ public class ManagerSt02 : MonoBehaviour
 			{
 				AudioController.Play("open_door");
 				StartCoroutine("StageClear", 30f);
+				Door_Close.collider.enabled = false;
 			}
 			//collider enabled関数内にて
 		}

@@ -423,7 +423,7 @@ public class ManagerSt13 : MonoBehaviour {
 			Door_Close.renderer.enabled = false;	
 			Door_Open.SetActive(true);
 
-			for (int i = 0; i < 4; i++) {
+			for (int i = 0; i < 7; i++) {
 				St13_Input[i].collider.enabled = false;
 			}
 

@@ -216,7 +216,7 @@ public class ManagerSt04 : MonoBehaviour
 
         // 自分用
 
-        if (GimmicName.Contains("St04_Input_")) {
+        if (GimmicName.Contains("St04_Input_") && input_cnt < 6) {
 
             AudioController.Play ("btn_tenkey");
 

@@ -119,6 +119,11 @@ public class ManagerSt15 : MonoBehaviour {
             plus_useflg = false;
             plus_upflg = false;
         }
+        if (SpriteName == "st15_driver")
+        {
+            driver_useflg = false;
+            driver_upflg = false;
+        }
     }
 
     void GimmicAction(string GimmicName)
