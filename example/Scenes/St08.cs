@@ -1,4 +1,4 @@
-// Stage 08: in the blue machine, the keypad code 052 dispenses the water capsule; its key opens the door.
+// Stage 08: in the blue machine, the keypad code 05200 dispenses the water capsule; its key opens the door.
 using UnityEngine;
 
 public static partial class Scenes

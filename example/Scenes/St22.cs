@@ -1,4 +1,4 @@
-// Stage 22: the key in the blue machine's key hole shows its keypad; 9-3-2 gives the sword; the sword on the figure.
+// Stage 22: the key in the blue machine's key hole shows its keypad; 9-3-2-1-1 gives the sword; the sword on the figure.
 using UnityEngine;
 
 public static partial class Scenes

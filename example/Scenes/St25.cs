@@ -1,4 +1,4 @@
-// Stage 25: the slot's dummy part, 7-4-1-5 opens the box with the other part; the two parts make the key for the door.
+// Stage 25: the slot's dummy part, 7-4-1-5-1 opens the box with the other part; the two parts make the key for the door.
 using UnityEngine;
 
 public static partial class Scenes
