@@ -194,4 +194,9 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class PropertyAttribute : Attribute { }
+
+	public class RangeAttribute : PropertyAttribute
+	{
+		public RangeAttribute(float min, float max) { }
+	}
 }

@@ -5,7 +5,7 @@ public class BGM {
     [SerializeField]
     AudioClip clip = null;
 
-    [MyRangeAttribute(0f, 1f)]
+    [Range(0f, 1f)]
     public float volume = 1f;
 
     public AudioClip Clip {
@@ -20,7 +20,7 @@ public class SE {
     [SerializeField]
     AudioClip clip = null;
 
-    [MyRangeAttribute(0f, 1f)]
+    [Range(0f, 1f)]
     public float volume = 1f;
 
     public AudioClip Clip {
