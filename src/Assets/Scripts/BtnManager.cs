@@ -2001,7 +2001,7 @@ public class BtnManager : MonoBehaviour
 		while(aTime < sec)
 		{
 			aTime += Time.deltaTime /  2f;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (float)sec - (float)aTime);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
 			yield return 0;
 		}
 		if (cb != null) {
@@ -2018,7 +2018,7 @@ public class BtnManager : MonoBehaviour
 		while(aTime < sec)
 		{
 			aTime += Time.deltaTime /  2f;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (float)aTime / (float)sec);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, aTime / sec);
 			yield return 0;
 		}
 		if (cb != null)
