@@ -436,7 +436,7 @@ public class BtnManager : MonoBehaviour
 		Slot_Lamp_Left = GameObject.Find ( "Slot_Lamp_Left" );
 		Slot_Lamp_Right = GameObject.Find ( "Slot_Lamp_Right" );
 
-		for( int i = 0; i < 5; i++ )
+		for( int i = 0; i < Lamp_Left.Length; i++ )
 		{
 			Lamp_Left[i] = Slot_Lamp_Left.transform.Find ( "Slot_Lamp_Left_0" + (i+1) ).gameObject.GetComponent<tk2dSprite>();
 			Lamp_Right[i] = Slot_Lamp_Right.transform.Find ( "Slot_Lamp_Right_0" + ( i + 1 ) ).gameObject.GetComponent<tk2dSprite>();
