@@ -48,7 +48,7 @@ public class ParticleManager : MonoBehaviour {
 			ParticleObj[ParticleOnCnt-1].name = "TouchEffect" + ParticleOnCnt;
 			ParticleObj[ParticleOnCnt-1].particleSystem.Play();
 			Destroy(ParticleObj[ParticleOnCnt-1], ParticleObj[ParticleOnCnt-1].particleSystem.startLifetime);
-			if(ParticleOnCnt==10) { ParticleOnCnt = 0; }
+			if(ParticleOnCnt==ParticleObj.Length) { ParticleOnCnt = 0; }
 			}
 		}
 	}
