@@ -388,7 +388,7 @@ public class ManagerSt04 : MonoBehaviour
             clear_cnt += 1;
         }
 
-        St04_Input_sprt[num - 1].color = new Color(1.0f * 0.7058824f, 1.0f * 0.7058824f, 1.0f * 0.7058824f, 1.0f);
+        St04_Input_sprt[num - 1].color = new Color(0.7058824f, 0.7058824f, 0.7058824f, 1.0f);
         yield return new WaitForSeconds(0.1f);
         St04_Input_sprt[num - 1].color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
     }
