@@ -294,20 +294,20 @@ public class ManagerSt23 : MonoBehaviour {
 					
 					dtime += Time.deltaTime /2;
 		
-					var lx = Mathf.Lerp(Door_Right.transform.localPosition.x,200,dtime/sec);
-					var rx = Mathf.Lerp(Door_Left.transform.localPosition.x,-200,dtime/sec);
+					var x = Mathf.Lerp(Door_Right.transform.localPosition.x,200,dtime/sec);
+					var xx = Mathf.Lerp(Door_Left.transform.localPosition.x,-200,dtime/sec);
 					
 					
 					
-					Door_Right.transform.localPosition = new Vector3(lx, Door_Right.transform.localPosition.y, Door_Right.transform.localPosition.z);
+					Door_Right.transform.localPosition = new Vector3(x, Door_Right.transform.localPosition.y, Door_Right.transform.localPosition.z);
 
-					Door_Left.transform.localPosition = new Vector3( rx, Door_Left.transform.localPosition.y, Door_Left.transform.localPosition.z);
+					Door_Left.transform.localPosition = new Vector3( xx, Door_Left.transform.localPosition.y, Door_Left.transform.localPosition.z);
 					
 					yield return new WaitForSeconds(0.01f);
-					Debug.Log("aha-n_"+ lx); 
+					Debug.Log("aha-n_"+ x); 
 					
 					
-					if(lx > 174.9f){
+					if(x > 174.9f){
 							Door_Right.transform.localPosition = new Vector3(175,  Door_Right.transform.localPosition.y, Door_Right.transform.localPosition.z);
 
 							Door_Left.transform.localPosition = new Vector3( -175, Door_Left.transform.localPosition.y, Door_Left.transform.localPosition.z);
