@@ -1,4 +1,4 @@
-// Issue 5: coins, capsule machines, serifu gimmicks and game over (J6), slot machine (J7), collection scene st26 (J12).
+// Coins, capsule machines, serifu gimmicks and game over, slot machine, collection scene st26.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 4: room views and zoom (J3), items (J4), menu and hint (J5), toy boxes (J11), on st01 and st26.
+// Room views and zoom, items, menu and hint, toy boxes, on st01 and st26.
 using System.Linq;
 using UnityEngine;
 using Xunit;

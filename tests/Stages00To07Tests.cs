@@ -1,4 +1,4 @@
-// Stages 00 and 02 to 07 (J13, J15..J20): each from load to the clear, and wrong codes that leave the door shut.
+// Stages 00 and 02 to 07: each from load to the clear, and wrong codes that leave the door shut.
 using System.Linq;
 using UnityEngine;
 using Xunit;
