@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class SharedJobsTests : Play
+public class SharedStageTests : Play
 {
 	const string Ready = "load st01; wait 1.2; click Manager SerifuChange; click Manager SerifuChange; " + Close;
 
