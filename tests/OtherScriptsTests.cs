@@ -26,7 +26,7 @@ public class OtherScriptsTests : Play
 	public void MenuBarAdStates()
 	{
 		string[][] want = { new string[0], new[] { "ad: AdWEbViewIconOff", "ad: AdViewTopOff" }, new[] { "ad: AdWEbViewIconOff", "ad: AdViewBottomOff" } };
-		for (int s = 0; s < 3; s++)
+		for (int s = 0; s < want.Length; s++)
 		{
 			PlayerPrefs.SetInt("adEnable", s);
 			Run("load Title", "wait 13.1");

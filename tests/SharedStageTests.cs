@@ -115,7 +115,7 @@ public class SharedStageTests : Play
 			Run("load " + stage);
 			Assert.Equal("start_number_" + tens, Sprite("MenuStNum10"));
 			Assert.Equal("start_number_" + ones, Sprite("MenuStNum1"));
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < boxes.Length; i++)
 			{
 				Assert.Equal("yudou_" + boxes[i] + "_1", Sprite("Weltelix_0" + (i + 1)));
 				Assert.Equal("yudou_" + boxes[i] + "_2", Sprite("Yuu_Dummy0" + (i + 1)));
