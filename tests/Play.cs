@@ -38,7 +38,7 @@ public abstract class Play
 		return int.Parse(string.Concat(Enumerable.Range(1, 4).Select(i => Sprite("CoinNum" + i).Replace("coin_remaining_", ""))));
 	}
 
-	/// <summary>Intro lines shown, then closed; n clicks on BtnTap.</summary>
+	/// <summary>Waits out the stage's start: its intro text, if it has one, is then shown.</summary>
 	protected const string Intro = "wait 1.2";
 	protected const string Close = "click BtnManager PreBackBtn; click Manager BackBtnAction";
 	protected const string Door = "tap Door_Close; wait 3; tap Door_Open";
