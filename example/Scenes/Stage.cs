@@ -99,25 +99,24 @@ public static partial class Scenes
 		// ギミック（拡大画面）
 		gimmic = Obj("Gimmic");
 		gx = 1000;
-		System.Func<string, GameObject> up = Up;
-		up("TextUp");
-		up("Vendor_Bottom");
-		up("Vendor_Under");
+		Up("TextUp");
+		Up("Vendor_Bottom");
+		Up("Vendor_Under");
 		foreach (string c in new[] { "Red", "Blue" })
 		{
-			GameObject mc = up("CapMachine_" + c);
+			GameObject mc = Up("CapMachine_" + c);
 			mc.AddComponent<Animation>();
 			Box("Roll_" + c, mc, true, 0, -50);
 			Box(c + "_Serifu", mc, true, 50, 0);
 		}
-		GameObject capUp = Obj("Capsule_Up", up("Capsule"));
+		GameObject capUp = Obj("Capsule_Up", Up("Capsule"));
 		foreach (string c in new[] { "Red", "Blue", "Yellow", "Green", "Pink" }) Spr("Capsule_" + c, capUp, "capsule_" + c.ToLower(), true, false);
 		Spr("Capsule_Water", capUp, "capsule_water", true, false);
 		Spr("Collection_A", capUp, "up_collection_03").renderer.enabled = false;
 		Spr("Collection_B", capUp, "up_collection_01").renderer.enabled = false;
 		Spr("Coin_Up", capUp, "tool_coin").renderer.enabled = false;
 
-		GameObject slot = up("Slot");
+		GameObject slot = Up("Slot");
 		GameObject slotUp = Box("Slot_Up", slot);
 		GameObject slotBtn = Obj("Slot_Btn", slotUp);
 		GameObject lille = Obj("Lille", slotUp);
@@ -134,7 +133,7 @@ public static partial class Scenes
 		Spr("btn_gmclose", slot, "btn_gmclose", true, true, 200, 200);
 
 		// クレーンゲーム
-		GameObject crane = up("CraneGame");
+		GameObject crane = Up("CraneGame");
 		GameObject craneBase = Obj("Crane_Base", crane, true, 0, 100);
 		craneBase.AddComponent<Rigidbody>();
 		Spr("Crane_Body", craneBase, "up02_crane_01");
@@ -143,13 +142,12 @@ public static partial class Scenes
 		for (int i = 0; i < prizes.Length; i++) Spr("Prize_" + (i + 1), crane, prizes[i], true, true, -120 + 30 * i, 0).gameObject.AddComponent<Prize_Detect>();
 		Box("PrizeGetBar", crane, true, -150, -100);
 		foreach (string b in new[] { "btn_left", "btn_right", "btn_a", "btn_b" }) Spr(b, crane, "up_" + b, true, true, 0, -150).tag = "Touch";
-		tk2dSprite gmclose = Spr("btn_gmclose", crane, "btn_gmclose", true, true, 200, 200);
-		bm.btn_gmclose_sprt = gmclose;
+		bm.btn_gmclose_sprt = Spr("btn_gmclose", crane, "btn_gmclose", true, true, 200, 200);
 		MinigameManager mim = Host.FindAny("MinigameManager").GetComponent<MinigameManager>();
 		mim.CD = new CraneData { Crane_Btn = new[] { "btn_left", "btn_right", "btn_a" }.Select(Host.FindAny).ToArray() };
 
 		// シューティングゲーム
-		GameObject shoot = up("ShootingGame");
+		GameObject shoot = Up("ShootingGame");
 		Box("Screen_Bg", shoot);
 		tk2dSprite player = Spr("Player", shoot, "up08_crara_02", true, false, 0, -150);
 		player.gameObject.AddComponent<Rigidbody>();
@@ -164,7 +162,7 @@ public static partial class Scenes
 		GameObject enemies = Obj("EnemyMove", shoot);
 		enemies.AddComponent<Animation>();
 		string[] colours = { "Red", "Pink", "Blue", "Green" };
-		for (int c = 0; c < 4; c++)
+		for (int c = 0; c < colours.Length; c++)
 			for (int i = 1; i <= 10; i++)
 			{
 				tk2dSprite e = Spr("Enemy" + colours[c] + "_" + i, enemies, "up08_crara_09", true, true, -200 + 40 * i, 50 * c);
@@ -189,7 +187,7 @@ public static partial class Scenes
 		// おもちゃ箱
 		for (int i = 1; i <= 4; i++)
 		{
-			GameObject w = up("Weltelix_0" + i);
+			GameObject w = Up("Weltelix_0" + i);
 			Box("Weltelix0" + i + "_Yes", w, true, -50, 0);
 			Box("Weltelix_No", w, true, 50, 0);
 		}
