@@ -74,15 +74,15 @@ namespace UnityEngine
 		public static GameObject RegisterResource(string path, GameObject prefab)
 		{
 			Objects.Remove(prefab);
-			foreach (Transform t in prefab.GetComponentsInChildren()) Objects.Remove(t.gameObject);
+			foreach (Transform t in prefab.Descendants()) Objects.Remove(t.gameObject);
 			resources[path] = prefab;
 			return prefab;
 		}
 		internal static GameObject Resource(string path) { GameObject go; resources.TryGetValue(path, out go); return go; }
 
-		static IEnumerable<Transform> GetComponentsInChildren(this GameObject go)
+		static IEnumerable<Transform> Descendants(this GameObject go)
 		{
-			foreach (Transform c in go.transform.children) { yield return c; foreach (Transform d in c.gameObject.GetComponentsInChildren()) yield return d; }
+			foreach (Transform c in go.transform.children) { yield return c; foreach (Transform d in c.gameObject.Descendants()) yield return d; }
 		}
 
 		internal static void Register(GameObject go) { Objects.Add(go); }
@@ -163,8 +163,7 @@ namespace UnityEngine
 		/// <summary>A mouse tap on the object for one frame: a raycast there hits it, and it gets OnMouseDown.</summary>
 		public static bool Tap(GameObject go)
 		{
-			Vector3 p = ScreenPoint(go);
-			Input.mousePosition = p;
+			Input.mousePosition = ScreenPoint(go);
 			Input.mouseDown = true;
 			bool hit = go.activeInHierarchy && go.collider != null && go.collider.enabled;
 			if (hit) Send(go, "OnMouseDown", null, false, true);
