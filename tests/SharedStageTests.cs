@@ -1,9 +1,9 @@
-// Issue 4: room views and zoom (J3), items (J4), menu and hint (J5), toy boxes (J11), on st01 and st26.
+// Room views and zoom, items, menu and hint, toy boxes, on st01 and st26.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class SharedJobsTests : Play
+public class SharedStageTests : Play
 {
 	const string Ready = "load st01; wait 1.2; click Manager SerifuChange; click Manager SerifuChange; " + Close;
 
@@ -115,7 +115,7 @@ public class SharedJobsTests : Play
 			Run("load " + stage);
 			Assert.Equal("start_number_" + tens, Sprite("MenuStNum10"));
 			Assert.Equal("start_number_" + ones, Sprite("MenuStNum1"));
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < boxes.Length; i++)
 			{
 				Assert.Equal("yudou_" + boxes[i] + "_1", Sprite("Weltelix_0" + (i + 1)));
 				Assert.Equal("yudou_" + boxes[i] + "_2", Sprite("Yuu_Dummy0" + (i + 1)));
