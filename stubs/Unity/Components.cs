@@ -140,7 +140,6 @@ namespace UnityEngine
 		}
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 	}
 
 	/// <summary>What is under a screen point is what the host tapped or touched there.</summary>

@@ -40,7 +40,6 @@ public class ParticleManager : MonoBehaviour {
 			ParticleObj[ParticleOnCnt-1] = (GameObject)Resources.Load("TouchEffect");
 			ParticleObj[ParticleOnCnt-1].renderer.sortingOrder = 1;
 			Vector3 ClickPosScr = Camera.main.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y,-50f));
-			Vector3 ClickPos = Camera.main.WorldToScreenPoint(new Vector3(ClickPosScr.x,ClickPosScr.y,-50f));
 			ParticleObj[ParticleOnCnt-1].transform.position = new Vector3(ClickPosScr.x,ClickPosScr.y,-50);
 			ParticleObj[ParticleOnCnt-1] = (GameObject)Instantiate(ParticleObj[ParticleOnCnt-1]);
 			ParticleObj[ParticleOnCnt-1].particleSystem.startColor = new Color(0.1f, 0.5f, 0.1f);
