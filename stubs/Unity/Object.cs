@@ -58,7 +58,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -155,8 +154,6 @@ namespace UnityEngine
 		public Animation animation { get { return gameObject.animation; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 		public Camera camera { get { return gameObject.camera; } }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		internal object Copy() { return MemberwiseClone(); }
 	}
 
