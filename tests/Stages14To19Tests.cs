@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 public class Stages14To19Tests : Play
@@ -58,10 +57,10 @@ public class Stages14To19Tests : Play
 		Assert.Contains("sound: tenkey_miss", log);
 		Assert.False(Active("St15_Hole"));
 		Assert.True(Go("DDR_Input_01").collider.enabled);
-		// a part selected, zoomed, then deselected is not used on the other part (ManagerSt15.cs:83)
+		// a part selected, zoomed, then deselected is not used on the other part (ManagerSt15.UseItem)
 		Run(Ddr, "tap Item1; tap Item2; click ItemManager Push2; click ItemManager Push2", Close, "click ItemManager Push2; click ItemManager Push1; click ItemManager Push1; tap Parts01_Up");
 		Assert.Equal("st15_parts_01", Sprite("UseItem1"));
-		// nor the driver on the plate (ManagerSt15.cs:100)
+		// nor the driver on the plate (ManagerSt15.UseItem)
 		Run("click ItemManager Push2; tap Parts01_Up", Close, "click ItemManager Push1; click ItemManager Push1", Close, "click ItemManager Push1; tap St15_Plate");
 		Assert.True(Go("St15_Plate").renderer.enabled);
 	}
@@ -105,7 +104,7 @@ public class Stages14To19Tests : Play
 		AssertShut(Run("load st17", Intro, "tap St17_Change", Keys(5, 4, 10, 6, 9), Close));
 		Run("tap CapBox; tap St17_Capsule; touch St17_Capsule Began 0 0; touch St17_Capsule Moved 60 0; touch St17_Capsule Ended 60 0; tap St17_Hint01");
 		Assert.Equal("st06_ball_open", Sprite("St17_Capsule"));
-		// closing the hint goes back to the capsule, then to the box, and leaves no screen centred (ManagerSt17.cs:274)
+		// closing the hint goes back to the capsule, then to the box, and leaves no screen centred (ManagerSt17.BackBtnAction)
 		Run(Close);
 		Assert.Equal(0f, X("St17_Capsule"));
 		Assert.NotEqual(0f, X("CapBox"));
@@ -156,7 +155,7 @@ public class Stages14To19Tests : Play
 	public void Stage19WrongCodeAndDeselectedTagNotWrapped()
 	{
 		AssertShut(Run("load st19", Intro, Talk, Close, "tap St19_Change", Keys(1, 1, 3, 4, 2), Close));
-		// the tag selected, then the cellophane: the cellophane close-up does not take the tag (ManagerSt19.cs:111)
+		// the tag selected, then the cellophane: the cellophane close-up does not take the tag (ManagerSt19.ItemUseFlgOff)
 		Run("tap Item1", Crane, "tap Item2; click ItemManager Push2; click ItemManager Push2; tap Candy_Up; click ItemManager Push1; click ItemManager Push3; tap Cellophane_Up");
 		Assert.False(Go("St19_Cellophane").renderer.enabled);
 		Assert.Equal(0f, X("st19_cellophane"));
